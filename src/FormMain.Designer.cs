@@ -40,10 +40,15 @@ namespace ywsynch
       this.columnAction = new System.Windows.Forms.DataGridViewComboBoxColumn();
       this.statusStrip = new System.Windows.Forms.StatusStrip();
       this.labelRemote = new System.Windows.Forms.ToolStripStatusLabel();
+      this.labelCopied = new System.Windows.Forms.ToolStripStatusLabel();
+      this.progressBar = new System.Windows.Forms.ToolStripProgressBar();
+      this.panelBottom = new System.Windows.Forms.Panel();
+      this.buttonSynchronise = new System.Windows.Forms.Button();
       this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
       this.menuStrip.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.gridScenes)).BeginInit();
       this.statusStrip.SuspendLayout();
+      this.panelBottom.SuspendLayout();
       this.SuspendLayout();
       // 
       // menuStrip
@@ -94,7 +99,7 @@ namespace ywsynch
       this.gridScenes.Location = new System.Drawing.Point(0, 24);
       this.gridScenes.Name = "gridScenes";
       this.gridScenes.RowHeadersVisible = false;
-      this.gridScenes.Size = new System.Drawing.Size(640, 334);
+      this.gridScenes.Size = new System.Drawing.Size(640, 299);
       this.gridScenes.TabIndex = 1;
       this.gridScenes.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridScenes_CellValueChanged);
       this.gridScenes.CurrentCellDirtyStateChanged += new System.EventHandler(this.gridScenes_CurrentCellDirtyStateChanged);
@@ -125,7 +130,9 @@ namespace ywsynch
       // statusStrip
       // 
       this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-        this.labelRemote});
+        this.labelRemote,
+        this.labelCopied,
+        this.progressBar});
       this.statusStrip.Location = new System.Drawing.Point(0, 358);
       this.statusStrip.Name = "statusStrip";
       this.statusStrip.Size = new System.Drawing.Size(640, 22);
@@ -135,6 +142,36 @@ namespace ywsynch
       // 
       this.labelRemote.Name = "labelRemote";
       this.labelRemote.Text = "No project open.";
+      // 
+      // labelCopied
+      // 
+      this.labelCopied.Name = "labelCopied";
+      this.labelCopied.Spring = true;
+      // 
+      // progressBar
+      // 
+      this.progressBar.Name = "progressBar";
+      this.progressBar.Size = new System.Drawing.Size(150, 16);
+      // 
+      // panelBottom
+      // 
+      this.panelBottom.Controls.Add(this.buttonSynchronise);
+      this.panelBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
+      this.panelBottom.Location = new System.Drawing.Point(0, 323);
+      this.panelBottom.Name = "panelBottom";
+      this.panelBottom.Size = new System.Drawing.Size(640, 35);
+      this.panelBottom.TabIndex = 3;
+      // 
+      // buttonSynchronise
+      // 
+      this.buttonSynchronise.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.buttonSynchronise.Enabled = false;
+      this.buttonSynchronise.Location = new System.Drawing.Point(540, 6);
+      this.buttonSynchronise.Name = "buttonSynchronise";
+      this.buttonSynchronise.Size = new System.Drawing.Size(90, 23);
+      this.buttonSynchronise.TabIndex = 0;
+      this.buttonSynchronise.Text = "&Synchronise";
+      this.buttonSynchronise.Click += new System.EventHandler(this.buttonSynchronise_Click);
       // 
       // openFileDialog
       // 
@@ -147,6 +184,7 @@ namespace ywsynch
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.ClientSize = new System.Drawing.Size(640, 380);
       this.Controls.Add(this.gridScenes);
+      this.Controls.Add(this.panelBottom);
       this.Controls.Add(this.statusStrip);
       this.Controls.Add(this.menuStrip);
       this.MainMenuStrip = this.menuStrip;
@@ -159,6 +197,7 @@ namespace ywsynch
       ((System.ComponentModel.ISupportInitialize)(this.gridScenes)).EndInit();
       this.statusStrip.ResumeLayout(false);
       this.statusStrip.PerformLayout();
+      this.panelBottom.ResumeLayout(false);
       this.ResumeLayout(false);
       this.PerformLayout();
     }
@@ -177,6 +216,10 @@ namespace ywsynch
     private System.Windows.Forms.DataGridViewComboBoxColumn columnAction;
     private System.Windows.Forms.StatusStrip statusStrip;
     internal System.Windows.Forms.ToolStripStatusLabel labelRemote;
+    internal System.Windows.Forms.ToolStripStatusLabel labelCopied;
+    private System.Windows.Forms.ToolStripProgressBar progressBar;
+    private System.Windows.Forms.Panel panelBottom;
+    private System.Windows.Forms.Button buttonSynchronise;
     private System.Windows.Forms.OpenFileDialog openFileDialog;
   }
 }

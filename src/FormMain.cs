@@ -43,7 +43,37 @@ namespace ywsynch
         ((DataGridViewComboBoxCell)gridScenes.Rows[index].Cells[columnAction.Index]).Items.AddRange(info.PermittedActions.Select(a => a.ToString()).ToArray());
       }
       labelRemote.Text = _synch.HasRemoteChanges ? "The remote folder holds changes." : "No changes in the remote folder.";
+      buttonSynchronise.Enabled = true;
       fillRecent();
+    }
+
+    /// <summary>
+    /// Runs the chosen actions, then the Export folder when that is on, and shows the new states.
+    /// </summary>
+    internal void Synchronise()
+    {
+      _synch.Progress += showProgress;
+      _synch.Synchronise();
+      if (Settings.SynchExport)
+      {
+        var export = new ExportHandler(_project.ProjRootPath, _project.RemoteProjFolder);
+        export.Progress += showProgress;
+        export.Export();
+      }
+      labelCopied.Text = string.Format("{0} scene(s) copied into the project.", _synch.Scenes.Count(s => s.Scene.CopiedToProject));
+      OpenProject(_project.ProjFilename);
+    }
+
+    private void showProgress(object sender, SynchProjectInfo.ProgressEventArgs e)
+    {
+      progressBar.Maximum = e.Total;
+      progressBar.Value = e.Current;
+      statusStrip.Update();
+    }
+
+    private void buttonSynchronise_Click(object sender, EventArgs e)
+    {
+      Synchronise();
     }
 
     /// <summary>

@@ -103,7 +103,7 @@ namespace ywsynch
       // A missing document counts as MinValue, so it never becomes the newest time; if no document
       // exists at all the result is MinValue.
       DateTime val = this.Scenes.Select(s => new { s, pd = s.Scene.ProjectDoc.Exists ? s.Scene.ProjectDoc.LastWriteTime : DateTime.MinValue })
-        .Select(c => new { c, rd = c.s.Scene.RemoteDoc.Exists ? c.s.Scene.RemoteDoc.LastWriteTime : DateTime.MinValue })
+        .Select(c => new { c, rd = c.s.Scene.RemoteDoc != null ? c.s.Scene.RemoteDoc.LastWriteTime : DateTime.MinValue })
         .Select(c => c.c.pd > c.rd ? c.c.pd : c.rd).Max();
       // Clamped to now so a file stamped in the future cannot push LastSynch ahead and hide later
       // edits.

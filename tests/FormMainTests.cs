@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Xunit;
 
 // Settings and the working folder are shared by the whole process.
@@ -11,6 +12,11 @@ namespace ywsynch.Tests
 {
   public class FormMainTests
   {
+    /// <summary>
+    /// The Writer program that Debian's libreoffice-writer-nogui installs.
+    /// </summary>
+    internal const string Soffice = "/usr/lib/libreoffice/program/soffice";
+
     /// <summary>
     /// Copies the test project to a new temporary folder, points the remote root at another, and
     /// returns the project file's path.
@@ -33,6 +39,25 @@ namespace ywsynch.Tests
         File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
       foreach (string d in Directory.GetDirectories(from))
         copyFolder(d, Path.Combine(to, Path.GetFileName(d)));
+    }
+
+    private static string remote(params string[] names)
+    {
+      return Path.Combine(Settings.RemoteRoot, "Test Novel", Path.Combine(names));
+    }
+
+    private static string[] fileNames(string folder)
+    {
+      return Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+    }
+
+    /// <summary>
+    /// Writes a file as an edit made after the last run.
+    /// </summary>
+    private static void edit(string path, string text)
+    {
+      File.WriteAllText(path, text);
+      File.SetLastWriteTime(path, DateTime.Now.AddMinutes(1));
     }
 
     private static string[] column(FormMain form, int index)
@@ -64,6 +89,130 @@ namespace ywsynch.Tests
         form.Show();
         Assert.Equal("ywSynch - Test Novel", form.Text);
         Assert.Equal(3, form.gridScenes.Rows.Count);
+      }
+    }
+
+    [Fact]
+    public void SynchroniseCopiesScenesAndWritesNotesPages()
+    {
+      string path = NewProject("rtf");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        Assert.Equal(File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "RTF5", "RTF_00001.rtf")),
+          File.ReadAllText(remote("01 Chapter One", "01 Arrival.rtf")));
+        Assert.Equal(new[] { "01 Arrival.rtf", "02 The Inn.rtf", "Notes.html" }, fileNames(remote("01 Chapter One")));
+        Assert.Equal(new[] { "01 Departure.rtf", "Notes.html" }, fileNames(remote("02 Chapter Two")));
+        Assert.Equal(new[] { "Characters.html", "Items.html", "Locations.html", "Notes.html", "Test Novel.yws" }, fileNames(remote()));
+        Assert.Contains("A northern town.", File.ReadAllText(remote("Notes.html")));
+        Assert.Contains("Anna Berg", File.ReadAllText(remote("Characters.html")));
+        Assert.Contains("An old brass lantern.", File.ReadAllText(remote("Items.html")));
+        Assert.Contains("The Port", File.ReadAllText(remote("Locations.html")));
+        Assert.Contains("Rain all day.", File.ReadAllText(remote("01 Chapter One", "Notes.html")));
+        Assert.Contains("The end.", File.ReadAllText(remote("02 Chapter Two", "Notes.html")));
+        Assert.All(column(form, 2), s => Assert.Equal("AtBoth", s));
+        Assert.Equal("No changes in the remote folder.", form.labelRemote.Text);
+      }
+    }
+
+    [Fact]
+    public void ChosenActionIsTheOneTaken()
+    {
+      string path = NewProject("rtf");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.gridScenes.Rows[0].Cells[3].Value = "DoNothing";
+        form.Synchronise();
+        Assert.False(File.Exists(remote("01 Chapter One", "01 Arrival.rtf")));
+        Assert.Equal(new[] { "AtProjectOnly", "AtBoth", "AtBoth" }, column(form, 2));
+      }
+    }
+
+    [Fact]
+    public void RemoteEditsComeBackAndConflictsGoToProblems()
+    {
+      string path = NewProject("rtf");
+      string rtf = Path.Combine(Path.GetDirectoryName(path), "RTF5");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        edit(remote("01 Chapter One", "01 Arrival.rtf"), "{\\rtf1 Edited remotely.\\par}");
+        edit(remote("01 Chapter One", "02 The Inn.rtf"), "{\\rtf1 Edited on both sides.\\par}");
+        edit(Path.Combine(rtf, "RTF_00002.rtf"), "{\\rtf1 Edited in the project.\\par}");
+        form.OpenProject(path);
+        Assert.Equal(new[] { "NewerAtRemote", "Conflicted", "AtBoth" }, column(form, 2));
+        Assert.Equal(new[] { "CopyToProject", "CopyRemoteToProblems", "DoNothing" }, column(form, 3));
+        Assert.Equal("The remote folder holds changes.", form.labelRemote.Text);
+        form.Synchronise();
+        Assert.Equal("{\\rtf1 Edited remotely.\\par}", File.ReadAllText(Path.Combine(rtf, "RTF_00001.rtf")));
+        Assert.Equal("{\\rtf1 Edited in the project.\\par}", File.ReadAllText(Path.Combine(rtf, "RTF_00002.rtf")));
+        Assert.Equal("{\\rtf1 Edited on both sides.\\par}",
+          File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "Problems", "02 The Inn.rtf")));
+        Assert.Equal("1 scene(s) copied into the project.", form.labelCopied.Text);
+      }
+    }
+
+    [Fact]
+    public void DocScenesAreConvertedBothWays()
+    {
+      string path = NewProject("doc");
+      Settings.SwriterPath = Soffice;
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        Assert.Equal(new[] { "01 Arrival.doc", "02 The Inn.doc", "Notes.html" }, fileNames(remote("01 Chapter One")));
+        string edited = Path.Combine(Path.GetDirectoryName(path), "Edited.rtf");
+        File.WriteAllText(edited, "{\\rtf1 Rewritten in Writer.\\par}");
+        var doc = SynchSceneInfo.Convert(edited, "doc");
+        doc.CopyTo(remote("01 Chapter One", "01 Arrival.doc"), true);
+        File.SetLastWriteTime(remote("01 Chapter One", "01 Arrival.doc"), DateTime.Now.AddMinutes(1));
+        form.OpenProject(path);
+        form.Synchronise();
+        string back = File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "RTF5", "RTF_00001.rtf"));
+        Assert.StartsWith("{\\rtf1", back);
+        Assert.Contains("Rewritten in Writer.", back);
+      }
+    }
+
+    [Fact]
+    public void RenamesAndDeletionsAreReplayedRemotely()
+    {
+      string path = NewProject("rtf");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        var project = XDocument.Load(path);
+        project.Root.Element("SCENES").Element("SCENE").Element("Title").Value = "Landfall";
+        project.Root.Element("CHAPTERS").Elements("CHAPTER").Last().Remove();
+        project.Save(path);
+        form.OpenProject(path);
+        Assert.Equal(new[] { "01 Landfall.rtf", "02 The Inn.rtf", "Notes.html" }, fileNames(remote("01 Chapter One")));
+        Assert.False(Directory.Exists(remote("02 Chapter Two")));
+        Assert.Equal(new[] { "AtBoth", "AtBoth" }, column(form, 2));
+      }
+    }
+
+    [Fact]
+    public void ExportFolderIsKeptInStep()
+    {
+      string path = NewProject("rtf");
+      Settings.SynchExport = true;
+      string export = Path.Combine(Path.GetDirectoryName(path), "Export");
+      Directory.CreateDirectory(export);
+      File.WriteAllText(Path.Combine(export, "Book.txt"), "From the project.");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        Assert.Equal("From the project.", File.ReadAllText(remote("Export", "Book.txt")));
+        File.WriteAllText(remote("Export", "Review.txt"), "From the remote side.");
+        form.Synchronise();
+        Assert.Equal("From the remote side.", File.ReadAllText(Path.Combine(export, "Review.txt")));
       }
     }
   }
