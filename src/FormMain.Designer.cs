@@ -32,6 +32,7 @@ namespace ywsynch
       this.menuProject = new System.Windows.Forms.ToolStripMenuItem();
       this.menuOpen = new System.Windows.Forms.ToolStripMenuItem();
       this.separatorRecent = new System.Windows.Forms.ToolStripSeparator();
+      this.menuOptions = new System.Windows.Forms.ToolStripMenuItem();
       this.menuExit = new System.Windows.Forms.ToolStripMenuItem();
       this.gridScenes = new System.Windows.Forms.DataGridView();
       this.columnChapter = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -65,6 +66,7 @@ namespace ywsynch
       this.menuProject.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
         this.menuOpen,
         this.separatorRecent,
+        this.menuOptions,
         this.menuExit});
       this.menuProject.Name = "menuProject";
       this.menuProject.Text = "&Project";
@@ -78,6 +80,12 @@ namespace ywsynch
       // separatorRecent
       // 
       this.separatorRecent.Name = "separatorRecent";
+      // 
+      // menuOptions
+      // 
+      this.menuOptions.Name = "menuOptions";
+      this.menuOptions.Text = "O&ptions...";
+      this.menuOptions.Click += new System.EventHandler(this.menuOptions_Click);
       // 
       // menuExit
       // 
@@ -208,6 +216,7 @@ namespace ywsynch
     private System.Windows.Forms.ToolStripMenuItem menuProject;
     private System.Windows.Forms.ToolStripMenuItem menuOpen;
     private System.Windows.Forms.ToolStripSeparator separatorRecent;
+    private System.Windows.Forms.ToolStripMenuItem menuOptions;
     private System.Windows.Forms.ToolStripMenuItem menuExit;
     internal System.Windows.Forms.DataGridView gridScenes;
     private System.Windows.Forms.DataGridViewTextBoxColumn columnChapter;

@@ -107,6 +107,16 @@ namespace ywsynch
         OpenProject(openFileDialog.FileName);
     }
 
+    private void menuOptions_Click(object sender, EventArgs e)
+    {
+      // The remote root and the format change the remote names.
+      using (var options = new FormOptions())
+      {
+        if (options.ShowDialog(this) == DialogResult.OK && _project != null)
+          OpenProject(_project.ProjFilename);
+      }
+    }
+
     private void menuExit_Click(object sender, EventArgs e)
     {
       Close();
