@@ -379,7 +379,7 @@ namespace ywsynch
         return;
       }
       string args = String.Format(
-        @"-convert-to {0} -headless -outdir ""{1}"" ""{2}""", "pdf:writer_pdf_export", dir, htmlName
+        @"-convert-to {0} -headless -outdir ""{1}"" ""{2}""", "pdf", dir, htmlName
       );
       var p = new Process();
       p.StartInfo.FileName = Settings.SwriterPath;

@@ -215,5 +215,21 @@ namespace ywsynch.Tests
         Assert.Equal("From the remote side.", File.ReadAllText(Path.Combine(export, "Review.txt")));
       }
     }
+
+    [Fact]
+    public void NotesAsPdfLeaveNoHtmlPages()
+    {
+      string path = NewProject("rtf");
+      Settings.PdfNotes = true;
+      Settings.SwriterPath = Soffice;
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        Assert.Equal(new[] { "Characters.pdf", "Items.pdf", "Locations.pdf", "Notes.pdf", "Test Novel.yws" }, fileNames(remote()));
+        Assert.Equal(new[] { "01 Arrival.rtf", "02 The Inn.rtf", "Notes.pdf" }, fileNames(remote("01 Chapter One")));
+        Assert.Equal(new[] { "01 Departure.rtf", "Notes.pdf" }, fileNames(remote("02 Chapter Two")));
+      }
+    }
   }
 }
