@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
@@ -15,13 +16,13 @@ namespace ywsynch.Tests
     /// <summary>
     /// The Writer program that Debian's libreoffice-writer-nogui installs.
     /// </summary>
-    internal const string Soffice = "/usr/lib/libreoffice/program/soffice";
+    private const string soffice = "/usr/lib/libreoffice/program/soffice";
 
     /// <summary>
     /// Copies the test project to a new temporary folder, points the remote root at another, and
     /// returns the project file's path.
     /// </summary>
-    internal static string NewProject(string format)
+    private static string newProject(string format)
     {
       string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
       copyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), Path.Combine(root, "local"));
@@ -68,7 +69,7 @@ namespace ywsynch.Tests
     [Fact]
     public void OpenListsNewScenesAndRemembersTheProject()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -83,7 +84,7 @@ namespace ywsynch.Tests
     [Fact]
     public void StartOpensTheLastProject()
     {
-      Settings.LastProject = NewProject("rtf");
+      Settings.LastProject = newProject("rtf");
       using (var form = new FormMain())
       {
         form.Show();
@@ -93,9 +94,26 @@ namespace ywsynch.Tests
     }
 
     [Fact]
+    public void ProjectChangedElsewhereIsReadAgainOnActivation()
+    {
+      string path = newProject("rtf");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        var project = XDocument.Load(path);
+        project.Root.Element("SCENES").Element("SCENE").Element("Title").Value = "Landfall";
+        project.Save(path);
+        File.SetLastWriteTime(path, DateTime.Now.AddMinutes(1));
+        // Without a window manager, as under Xvfb, Mono raises no Activated event of its own.
+        typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+        Assert.Equal("01 Landfall", column(form, 1)[0]);
+      }
+    }
+
+    [Fact]
     public void SynchroniseCopiesScenesAndWritesNotesPages()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -119,7 +137,7 @@ namespace ywsynch.Tests
     [Fact]
     public void ChosenActionIsTheOneTaken()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -133,7 +151,7 @@ namespace ywsynch.Tests
     [Fact]
     public void RemoteEditsComeBackAndConflictsGoToProblems()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       string rtf = Path.Combine(Path.GetDirectoryName(path), "RTF5");
       using (var form = new FormMain())
       {
@@ -158,8 +176,8 @@ namespace ywsynch.Tests
     [Fact]
     public void DocScenesAreConvertedBothWays()
     {
-      string path = NewProject("doc");
-      Settings.SwriterPath = Soffice;
+      string path = newProject("doc");
+      Settings.SwriterPath = soffice;
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -181,7 +199,7 @@ namespace ywsynch.Tests
     [Fact]
     public void RenamesAndDeletionsAreReplayedRemotely()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -200,7 +218,7 @@ namespace ywsynch.Tests
     [Fact]
     public void ExportFolderIsKeptInStep()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       Settings.SynchExport = true;
       string export = Path.Combine(Path.GetDirectoryName(path), "Export");
       Directory.CreateDirectory(export);
@@ -219,9 +237,9 @@ namespace ywsynch.Tests
     [Fact]
     public void NotesAsPdfLeaveNoHtmlPages()
     {
-      string path = NewProject("rtf");
+      string path = newProject("rtf");
       Settings.PdfNotes = true;
-      Settings.SwriterPath = Soffice;
+      Settings.SwriterPath = soffice;
       using (var form = new FormMain())
       {
         form.OpenProject(path);
@@ -229,6 +247,46 @@ namespace ywsynch.Tests
         Assert.Equal(new[] { "Characters.pdf", "Items.pdf", "Locations.pdf", "Notes.pdf", "Test Novel.yws" }, fileNames(remote()));
         Assert.Equal(new[] { "01 Arrival.rtf", "02 The Inn.rtf", "Notes.pdf" }, fileNames(remote("01 Chapter One")));
         Assert.Equal(new[] { "01 Departure.rtf", "Notes.pdf" }, fileNames(remote("02 Chapter Two")));
+      }
+    }
+
+    /// <summary>
+    /// Runs the main window's Synchronise and closes the message box that it shows; returns the
+    /// box's caption, or null when none was shown.
+    /// </summary>
+    private static string synchroniseClosingMessage(FormMain form)
+    {
+      string caption = null;
+      using (var timer = new Timer { Interval = 100 })
+      {
+        timer.Tick += (sender, e) =>
+        {
+          foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+          {
+            caption = box.Text;
+            box.Close();
+          }
+        };
+        timer.Start();
+        form.Synchronise();
+      }
+      return caption;
+    }
+
+    [Fact]
+    public void MissingWriterAndFailedConversionStopTheRun()
+    {
+      string path = newProject("doc");
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        Settings.SwriterPath = Path.Combine(Path.GetDirectoryName(path), "no swriter.exe");
+        Assert.Equal("Conversion Failure", synchroniseClosingMessage(form));
+        Assert.False(Directory.Exists(remote()));
+        Settings.SwriterPath = "/bin/true";
+        Assert.Equal("Conversion Failure", synchroniseClosingMessage(form));
+        Assert.Empty(Directory.GetFiles(remote("01 Chapter One")));
+        Assert.All(column(form, 2), s => Assert.Equal("AtProjectOnly", s));
       }
     }
   }
