@@ -15,6 +15,11 @@ namespace ywsynch.Tests
       form.checkSynchExport.Checked = true;
     }
 
+    private static string settings()
+    {
+      return string.Join("|", Settings.RemoteRoot, Settings.RemoteFormat, Settings.SwriterPath, Settings.PdfNotes, Settings.SynchExport);
+    }
+
     [Fact]
     public void OkKeepsTheChoicesAndCancelLeavesThem()
     {
@@ -31,22 +36,14 @@ namespace ywsynch.Tests
         choose(form);
         form.buttonCancel.PerformClick();
       }
-      Assert.Equal("/tmp/old root", Settings.RemoteRoot);
-      Assert.Equal("docx", Settings.RemoteFormat);
-      Assert.Equal("/opt/old/swriter", Settings.SwriterPath);
-      Assert.False(Settings.PdfNotes);
-      Assert.False(Settings.SynchExport);
+      Assert.Equal("/tmp/old root|docx|/opt/old/swriter|False|False", settings());
       using (var form = new FormOptions())
       {
         form.Show();
         choose(form);
         form.buttonOK.PerformClick();
       }
-      Assert.Equal("/tmp/new root", Settings.RemoteRoot);
-      Assert.Equal("odt", Settings.RemoteFormat);
-      Assert.Equal("/opt/new/swriter", Settings.SwriterPath);
-      Assert.True(Settings.PdfNotes);
-      Assert.True(Settings.SynchExport);
+      Assert.Equal("/tmp/new root|odt|/opt/new/swriter|True|True", settings());
     }
 
     [Fact]
