@@ -148,7 +148,7 @@ namespace ywsynch
       Directory.GetDirectories(projectFolder).Select(pf => new DirectoryInfo(pf)).ToList()
         .ForEach(pf => synchFolders(pf.FullName, Path.Combine(remoteFolder, pf.Name)));
       Directory.GetDirectories(remoteFolder).Select(rf => new DirectoryInfo(rf)).ToList()
-        .ForEach(rf => synchFolders(rf.FullName, Path.Combine(projectFolder, rf.Name)));
+        .ForEach(rf => synchFolders(Path.Combine(projectFolder, rf.Name), rf.FullName));
     }
 
     private void raiseProgress()

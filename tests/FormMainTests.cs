@@ -218,16 +218,20 @@ namespace ywsynch.Tests
     [Fact]
     public void ExportFolderIsKeptInStep()
     {
-      string path = newProject("rtf");
+      string path = newProject("doc");
+      Settings.SwriterPath = soffice;
       Settings.SynchExport = true;
       string export = Path.Combine(Path.GetDirectoryName(path), "Export");
-      Directory.CreateDirectory(export);
+      Directory.CreateDirectory(Path.Combine(export, "Drafts"));
       File.WriteAllText(Path.Combine(export, "Book.txt"), "From the project.");
+      File.WriteAllText(Path.Combine(export, "Drafts", "Draft.rtf"), "{\\rtf1 Draft.\\par}");
       using (var form = new FormMain())
       {
         form.OpenProject(path);
         form.Synchronise();
         Assert.Equal("From the project.", File.ReadAllText(remote("Export", "Book.txt")));
+        Assert.Equal(new[] { "Draft.doc" }, fileNames(remote("Export", "Drafts")));
+        Assert.Equal(new[] { "Draft.rtf" }, fileNames(Path.Combine(export, "Drafts")));
         File.WriteAllText(remote("Export", "Review.txt"), "From the remote side.");
         form.Synchronise();
         Assert.Equal("From the remote side.", File.ReadAllText(Path.Combine(export, "Review.txt")));
