@@ -101,10 +101,10 @@ namespace ywsynch
     DateTime lastFileTime
     { get {
       // A missing document counts as MinValue, so it never becomes the newest time; if no document
-      // exists at all the result is MinValue.
+      // exists at all, or the project has no scenes, the result is MinValue.
       DateTime val = this.Scenes.Select(s => new { s, pd = s.Scene.ProjectDoc.Exists ? s.Scene.ProjectDoc.LastWriteTime : DateTime.MinValue })
         .Select(c => new { c, rd = c.s.Scene.RemoteDoc != null ? c.s.Scene.RemoteDoc.LastWriteTime : DateTime.MinValue })
-        .Select(c => c.c.pd > c.rd ? c.c.pd : c.rd).Max();
+        .Select(c => c.c.pd > c.rd ? c.c.pd : c.rd).DefaultIfEmpty(DateTime.MinValue).Max();
       // Clamped to now so a file stamped in the future cannot push LastSynch ahead and hide later
       // edits.
       return val > DateTime.Now ? DateTime.Now : val;

@@ -135,6 +135,21 @@ namespace ywsynch.Tests
     }
 
     [Fact]
+    public void ProjectWithoutScenesIsSynchronised()
+    {
+      string path = newProject("rtf");
+      var project = XDocument.Load(path);
+      project.Root.Element("CHAPTERS").Elements("CHAPTER").Elements("Scenes").Remove();
+      project.Save(path);
+      using (var form = new FormMain())
+      {
+        form.OpenProject(path);
+        form.Synchronise();
+        Assert.True(File.Exists(remote("Test Novel.yws")));
+      }
+    }
+
+    [Fact]
     public void ChosenActionIsTheOneTaken()
     {
       string path = newProject("rtf");
