@@ -177,7 +177,11 @@ namespace ywsynch {
 
       // Do second stage renaming
       foreach (var name in tempNames) {
-        // Strips the five characters of ".Temp" to reach the final name.
+        // Strips the five characters of ".Temp" to reach the final name. Every renamed chapter has
+        // left its old folder by now, so one still standing there is a deleted chapter's.
+        if (Directory.Exists(name.Substring(0, name.Length - 5))) {
+          Directory.Delete(name.Substring(0, name.Length - 5), true);
+        }
         Directory.Move(name, name.Substring(0, name.Length - 5));
       }
 
@@ -210,11 +214,11 @@ namespace ywsynch {
         }
       }
 
-      // Deleted chapters are removed after renames, so a renamed chapter never takes a deleted
-      // one's place before its deletion.
+      // Deleted chapters are removed after renames, so scenes moved out of them are kept; a folder
+      // that a renamed chapter has taken over is left alone.
       foreach (var rc in deletedChapters) {
         string oldName = Path.Combine(_project.RemoteProjFolder, String.Format("{0:00} {1}", (int)rc.Attribute("SeqNbr"), Utils.CleanupName(rc.Attribute("Title").Value)));
-        if (Directory.Exists(oldName)) {
+        if (Directory.Exists(oldName) && !_project.Chapters.Any(c => c.RemoteName == Path.GetFileName(oldName))) {
           // Missing chapter => erase remote chapter directory and all files
           Directory.Delete(oldName, true);
         }

@@ -220,13 +220,15 @@ namespace ywsynch.Tests
         form.OpenProject(path);
         form.Synchronise();
         var project = XDocument.Load(path);
-        project.Root.Element("SCENES").Element("SCENE").Element("Title").Value = "Landfall";
-        project.Root.Element("CHAPTERS").Elements("CHAPTER").Last().Remove();
+        // The second chapter takes the folder name of the deleted first one.
+        project.Root.Element("SCENES").Elements("SCENE").Last().Element("Title").Value = "Landfall";
+        project.Root.Element("CHAPTERS").Elements("CHAPTER").First().Remove();
+        project.Root.Element("CHAPTERS").Element("CHAPTER").Element("Title").Value = "Chapter One";
         project.Save(path);
         form.OpenProject(path);
-        Assert.Equal(new[] { "01 Landfall.rtf", "02 The Inn.rtf", "Notes.html" }, fileNames(remote("01 Chapter One")));
+        Assert.Equal(new[] { "01 Landfall.rtf", "Notes.html" }, fileNames(remote("01 Chapter One")));
         Assert.False(Directory.Exists(remote("02 Chapter Two")));
-        Assert.Equal(new[] { "AtBoth", "AtBoth" }, column(form, 2));
+        Assert.Equal(new[] { "AtBoth" }, column(form, 2));
       }
     }
 
