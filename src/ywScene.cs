@@ -61,9 +61,9 @@ namespace ywsynch
         {
             get
             {
-                // Characters that are unused or unknown drop out of the join. Result order follows
-                // the scene's CharID order.
-                return _scene.Element("Characters").Elements("CharID")
+                // Characters that are unused or unknown drop out of the join, and a scene with no
+                // Characters element gives none. Result order follows the scene's CharID order.
+                return _scene.Elements("Characters").Elements("CharID")
                     .Join(_chapter.Project.Characters, sc => sc.Value, c => c.Id, (sc, c) => c).ToArray();
             }
         }
