@@ -388,6 +388,7 @@ namespace ywsynch
       p.StartInfo.UseShellExecute = false;
       p.Start();
       p.WaitForExit(); // lose this and never know when process has finished
+      p.Dispose();
       if (!File.Exists(docName))
       {
         throw new ConvertFailedException();

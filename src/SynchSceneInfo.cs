@@ -128,6 +128,7 @@ namespace ywsynch
         p.Start();
         // The output file must be complete before it is checked and copied.
         p.WaitForExit(); // lose this and never know when process has finished
+        p.Dispose();
         return new FileInfo(temp);
 
       }
