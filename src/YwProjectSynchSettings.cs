@@ -179,10 +179,11 @@ namespace ywsynch {
       foreach (var name in tempNames) {
         // Strips the five characters of ".Temp" to reach the final name. Every renamed chapter has
         // left its old folder by now, so one still standing there is a deleted chapter's.
-        if (Directory.Exists(name.Substring(0, name.Length - 5))) {
-          Directory.Delete(name.Substring(0, name.Length - 5), true);
+        string finalName = name.Substring(0, name.Length - 5);
+        if (Directory.Exists(finalName)) {
+          Directory.Delete(finalName, true);
         }
-        Directory.Move(name, name.Substring(0, name.Length - 5));
+        Directory.Move(name, finalName);
       }
 
       // Rename scene files
