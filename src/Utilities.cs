@@ -49,7 +49,7 @@ namespace ywsynch {
         // A missing child element reads as an empty string.
         return "";
       } else {
-        return (string)parent.Element(name).Value;
+        return parent.Element(name).Value;
       }
     }
   }
