@@ -13,10 +13,10 @@ namespace ywsynch
         private List<YwScene> _scenes;
         private string _folder;
 
-        public YwChapter(XElement chapter, YwProject file)
+        public YwChapter(XElement chapter, YwProject project)
         {
             _chapter = chapter;
-            _project = file;
+            _project = project;
 
             // A chapter with no Scenes element gets an empty list rather than a null.
             if (_chapter.Element("Scenes") == null)
@@ -65,10 +65,7 @@ namespace ywsynch
             _folder = folder;
             foreach (YwScene s in _scenes)
             {
-                // Path.Combine returns the full remote file path, even though the variable name
-                // says folder.
-                string rfolder = Path.Combine(folder, s.RemoteName);
-                s.LoadRemoteInfo(new FileInfo(rfolder));
+                s.LoadRemoteInfo(new FileInfo(Path.Combine(folder, s.RemoteName)));
             }
         }
 
