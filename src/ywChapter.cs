@@ -30,10 +30,9 @@ namespace ywsynch
                 // dropped.
                 _scenes = _chapter.Element("Scenes").Elements("ScID")
                     .Join(_chapter.Document.Root.Element("SCENES").Elements("SCENE"),
-                    sid => sid.Value, s => s.Element("ID").Value, (sid, s) => new { sid, s }
+                    sid => sid.Value, s => s.Element("ID").Value, (sid, s) => s
                     )
-                    .Where(c => c.s.Element("Unused") == null || c.s.Element("Unused").Value == "0")
-                    .Select(c => c.s)
+                    .Where(s => s.Element("Unused") == null || s.Element("Unused").Value == "0")
                     .Select(s => new YwScene(s, this))
                     .ToList();
             }

@@ -175,12 +175,10 @@ namespace ywsynch
         {
             get
             {
-                // The anonymous pair keeps the element, but only the wrapper is used; ordering
-                // happens after unused entries are filtered out.
-                return _file.Element("CHARACTERS").Elements("CHARACTER").Select(ch => new { ch, c = new Character(ch) })
-                    .Where(c => !c.c.Unused)
-                    .OrderBy(c => c.c.SortOrder)
-                    .Select(c => c.c)
+                // Ordering happens after unused entries are filtered out.
+                return _file.Element("CHARACTERS").Elements("CHARACTER").Select(ch => new Character(ch))
+                    .Where(c => !c.Unused)
+                    .OrderBy(c => c.SortOrder)
                     .ToArray();
             }
         }
@@ -228,10 +226,9 @@ namespace ywsynch
         {
             get 
             {
-                return _file.Element("ITEMS").Elements("ITEM").Select(it => new { it, i = new ItemLocation(it)})
-                    .Where(c => !c.i.Unused)
-                    .OrderBy(c => c.i.SortOrder)
-                    .Select(c => c.i)
+                return _file.Element("ITEMS").Elements("ITEM").Select(it => new ItemLocation(it))
+                    .Where(i => !i.Unused)
+                    .OrderBy(i => i.SortOrder)
                     .ToArray();
             }
         }
@@ -243,10 +240,9 @@ namespace ywsynch
         {
             get
             {
-                return _file.Element("LOCATIONS").Elements("LOCATION").Select(loc => new { l = loc, c = new ItemLocation(loc) })
-                    .Where(c => !c.c.Unused)
-                    .OrderBy(c => c.c.SortOrder)
-                    .Select(c => c.c)
+                return _file.Element("LOCATIONS").Elements("LOCATION").Select(loc => new ItemLocation(loc))
+                    .Where(l => !l.Unused)
+                    .OrderBy(l => l.SortOrder)
                     .ToArray();
             }
         }
