@@ -107,11 +107,10 @@ namespace ywsynch
       {
         Environment.CurrentDirectory = Path.GetTempPath();
         // The converter writes its output into the working directory, which is why the expected
-        // result path is built under the temp folder. The temp path argument is not used by the
-        // format string.
+        // result path is built under the temp folder.
         string args = String.Format(
-          @"--convert-to {0} -headless ""{2}""",
-          format, Path.GetTempPath(), name
+          @"--convert-to {0} -headless ""{1}""",
+          format, name
         );
         string temp = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(name) + "." + format);
         // A stale output from an earlier run would otherwise pass the existence check below as a
