@@ -182,9 +182,9 @@ namespace ywsynch
         var f = files.Where(file => file.Name.ToLower() == name.ToLower()).SingleOrDefault();
         if (f != null)
           return f.FullName;
-        foreach (var folder2 in folder.GetDirectories())
+        foreach (var subfolder in folder.GetDirectories())
         {
-          var p = findFile(folder2, name);
+          var p = findFile(subfolder, name);
           if (p != null)
             return p;
         }
